@@ -1,0 +1,147 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+[System.Serializable]
+public class LevelStats{
+	
+	public bool IsLevelFinished;
+    public bool IsChestBought;
+	public bool[] chest_id;
+
+}
+[System.Serializable]
+public class Arena{
+	
+	public LevelStats[] levels;
+
+}
+/// <summary>
+/// Progress for all 30 levels is stored as one JSON string in PlayerPrefs; every getter reparses
+/// it, so the returned objects are copies and changing them saves nothing.
+/// </summary>
+public class LevelDataManager : MonoBehaviour
+{
+	public static LevelDataManager current;
+	[HideInInspector]
+	public string nameOfArenaForDataStore = "DarkCastle";
+	const string nameS = "DarkCastle";
+    // Use this for initialization
+    void Awake()
+    {
+		current = this;
+		// GetString with a null default returns null only when the key is absent, so existing
+		// progress is never overwritten.
+		string dld = PlayerPrefs.GetString (nameS, null);
+		if (dld == null) {
+			CreateAndInitAllData ();
+		}
+    }
+
+	/// <summary>
+	/// Must match the 30 entries created in CreateAndInitAllData.
+	/// </summary>
+	public int GetNumOfLeveles() {
+		return 30;
+	}
+
+    void Start()
+    {
+    }
+
+    public bool IsChestBought(int LevelNum)
+    {
+        string dld = PlayerPrefs.GetString(nameS, null);
+        Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+        if (arenaData.levels[LevelNum - 1].IsChestBought)
+        {
+            return true;
+        }
+        else
+        {
+            return false;
+        }
+    }
+    public void BuyChest(int LevelNum)
+    {
+        string dld = PlayerPrefs.GetString(nameS, null);
+        Arena arenaData = JsonUtility.FromJson<Arena>(dld);
+        arenaData.levels[LevelNum - 1].IsChestBought = true;
+        string json = JsonUtility.ToJson(arenaData);
+        PlayerPrefs.SetString(nameS , json);
+        PlayerPrefs.Save();
+    }
+
+	/// <summary>
+	/// ChestID is 0 or 1; LevelNum is 1-based.
+	/// </summary>
+	public void ChestFound (int LevelNum, int ChestID) {
+		Arena all = GetArena (LevelNum);
+		all.levels [LevelNum - 1].chest_id [ChestID] = true;
+		string json = JsonUtility.ToJson (all);
+		PlayerPrefs.SetString (nameS, json);
+		PlayerPrefs.Save ();
+	}
+
+	public bool IsChestFound (int LevelNum, int ChestID)
+	{
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		if (GetLevel (LevelNum).chest_id [ChestID]) {
+			return true;
+		} else {
+			return false;
+		}
+	}
+
+	Arena GetArena(int numOfLevel) {
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		return arenaData;
+	}
+
+	/// <summary>
+	/// Returns a fresh copy; numOfLevel runs from 1 to 30, so 1 reads levels[0].
+	/// </summary>
+	public LevelStats GetLevel(int numOfLevel) {
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		return arenaData.levels [numOfLevel - 1];
+	}
+
+	public void MarkLevelAsFinished(int LevelNum)
+	{
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena> (dld);
+		arenaData.levels [LevelNum - 1].IsLevelFinished = true;
+		string json = JsonUtility.ToJson(arenaData);
+		PlayerPrefs.SetString(nameS , json);
+		PlayerPrefs.Save();
+	}
+
+	public bool IsLevelFinishedBefore(int LevelNum)
+	{
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		if (arenaData.levels [LevelNum - 1].IsLevelFinished) {
+			return true;
+		} else {
+			return false;
+		}
+	}
+
+	void CreateAndInitAllData() {
+		string dld = PlayerPrefs.GetString (nameS, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		// The parsed value is discarded; every level starts unfinished with no chests or
+		// purchases.
+		arenaData = new Arena();
+		arenaData.levels = new LevelStats[30];
+		for (int i = 0; i < arenaData.levels.Length; i++) {
+			arenaData.levels [i] = new LevelStats ();
+			arenaData.levels [i].chest_id = new bool[2];
+		}
+		string json = JsonUtility.ToJson(arenaData);
+		PlayerPrefs.SetString(nameS , json);
+		PlayerPrefs.Save();
+	}
+}
