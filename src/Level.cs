@@ -100,6 +100,7 @@ public class Level : MonoBehaviour
 }
 
 	public void SetOpenImage() {
+		myImage.sprite = baseSprite;
 	}
 
 	void FixedUpdate () {
