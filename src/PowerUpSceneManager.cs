@@ -52,9 +52,9 @@ public class PowerUpSceneManager : MonoBehaviour
 		text.text = ""+Preferences.GetSpells();
 		goldText.text = ""+Preferences.GetGold();
 		PowerUpCollection powers = new PowerUpCollection();
-		// "InfoPowerUp" must already hold JSON with at least three powers, or the index reads
-		// below throw.
-		string dld = PlayerPrefs.GetString ("InfoPowerUp", null);
+		// "InfoPowerUp" holds the powers as upgraded; until then the three starting powers are read
+		// from the shipped data.
+		string dld = PlayerPrefs.GetString ("InfoPowerUp", Resources.Load<TextAsset>("InfoPowerUp").text);
 		powers = JsonUtility.FromJson<PowerUpCollection>(dld);
 		PlayButton.SetActive (false);
 		powerUPs = powers.powerUps;
