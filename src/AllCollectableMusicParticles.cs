@@ -63,5 +63,10 @@ public class AllCollectableMusicParticles : MonoBehaviour
 
     public void PlayBombSound()
     {
+        if (bombSound && MusicController.IsSoundOn())
+        {
+            aus.clip = bombSound;
+            aus.Play();
+        }
     }
 }

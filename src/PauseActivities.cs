@@ -63,10 +63,9 @@ public class PauseActivities : MonoBehaviour
 	}
 	void CheckProgress()
 	{
-		// The bar's X scale is the collected fraction, e.g. 3 of 4 gives 0.75; with integer
-		// operands this division truncates.
-		spellBar.transform.localScale = new Vector3(LevelSuccessHandler.current.GetCurrentSpells() / LevelSuccessHandler.current.allSpells,1,1);
-		goldBar.transform.localScale = new Vector3(LevelSuccessHandler.current.GetCurrentIngots() / LevelSuccessHandler.current.allIngots,1,1);
+		// The bar's X scale is the collected fraction, e.g. 3 of 4 gives 0.75.
+		spellBar.transform.localScale = new Vector3((float)LevelSuccessHandler.current.GetCurrentSpells() / LevelSuccessHandler.current.allSpells,1,1);
+		goldBar.transform.localScale = new Vector3((float)LevelSuccessHandler.current.GetCurrentIngots() / LevelSuccessHandler.current.allIngots,1,1);
 		// Text shows e.g. "3/4".
 		spellCount.text = LevelSuccessHandler.current.GetCurrentSpells() + "/" + LevelSuccessHandler.current.allSpells;
 		goldCount.text = LevelSuccessHandler.current.GetCurrentIngots() + "/" + LevelSuccessHandler.current.allIngots;
