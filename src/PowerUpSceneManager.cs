@@ -52,7 +52,7 @@ public class PowerUpSceneManager : MonoBehaviour
 		text.text = ""+Preferences.GetSpells();
 		goldText.text = ""+Preferences.GetGold();
 		PowerUpCollection powers = new PowerUpCollection();
-		// "InfoPowerUp" holds the powers as upgraded; until then the three starting powers are read
+		// "InfoPowerUp" holds the saved powers; until they are saved, the three starting powers are read
 		// from the shipped data.
 		string dld = PlayerPrefs.GetString ("InfoPowerUp", Resources.Load<TextAsset>("InfoPowerUp").text);
 		powers = JsonUtility.FromJson<PowerUpCollection>(dld);
