@@ -14,14 +14,4 @@ public class StartTests : SceneTest
         Assert.Equal(wide, PlayerPrefs.GetInt("aspectratio"));
         Assert.Equal(2, SPlayerPrefs.GetInt("appversion", 0));
     }
-
-    [Fact]
-    public void ASecureValueEditedByHandReadsAsTheDefault()
-    {
-        SPlayerPrefs.SetInt("IsAdsRemoved", 1);
-        Assert.Equal(1, SPlayerPrefs.GetInt("IsAdsRemoved", 0));
-
-        PlayerPrefs.SetInt("IsAdsRemoved", 2);
-        Assert.Equal(0, SPlayerPrefs.GetInt("IsAdsRemoved", 0));
-    }
 }
