@@ -100,12 +100,7 @@ public class LevelSelectionTests : SceneTest
         Assert.Equal("SpecialSelectionWide", Scene);
     }
 
-    static ShowLevelStatManager StatManager() => Add<ShowLevelStatManager>(s =>
-    {
-        s.LevelNum = Add<Text>();
-        s.firstChest = Add<Image>();
-        s.secondChest = Add<Image>();
-    });
+    static ShowLevelStatManager StatManager() => Add<ShowLevelStatManager>(Wire);
 
     static Image Image(Level level) => level.GetComponent<Image>();
 

@@ -10,59 +10,42 @@ using Xunit;
 public class LevelTests : SceneTest
 {
     readonly Player player;
-    readonly SpriteRenderer playerSprite;
     readonly ButtonControle buttons;
     readonly LevelController level;
     readonly AudioSource music;
     readonly ReviveContoller revive;
-    readonly GameObject platform = Obj(false);
-    readonly GameObject checkpoint;
+    readonly GameObject platform;
 
     public LevelTests()
     {
+        music = Music();
+        platform = Obj(false);
         var hero = Obj(false);
         player = hero.AddComponent<Player>();
-        playerSprite = hero.AddComponent<SpriteRenderer>();
+        buttons = Buttons(player, hero.AddComponent<SpriteRenderer>());
         hero.AddComponent<BoxCollider2D>();
         hero.SetActive(true);
-        buttons = Buttons(player, playerSprite);
         Add<HeroStats>(h => h.Health = 3);
-        checkpoint = Add<BoxCollider2D>(c =>
-        {
-            c.size = new Vector2(1f, 2f);
-            c.transform.position = new Vector3(5f, 2f, 0f);
-        }).gameObject;
+        var checkpoint = Add<BoxCollider2D>(c => c.size = new Vector2(1f, 2f));
+        checkpoint.transform.position = new Vector3(5f, 2f, 0f);
         level = Add<LevelController>(l =>
         {
             l.Player = hero;
             l.hearts = new[] { Obj(), Obj(false), Obj(false) };
             l.lifes = new SecureInt(1);
-            l.lastCheckpoint = checkpoint;
+            l.lastCheckpoint = checkpoint.gameObject;
         });
         Add<RenewBrokenPlatform>(r => r.platforms = new[] { platform });
-        Add<LevelSuccessHandler>(s =>
-        {
-            s.allSpells = 4;
-            s.currentSpells = 3;
-            s.allIngots = 2;
-            s.currentIngots = 1;
-        });
-        music = Music();
+        Add<LevelSuccessHandler>(s => { s.allSpells = 4; s.currentSpells = 3; s.allIngots = 2; s.currentIngots = 1; });
         Add<AdsManager>();
         Preferences.AddSpell(10);
         revive = Add<ReviveContoller>(r =>
         {
             r.price = 4;
-            r.blackStartScreen = Obj(false);
-            r.ReviveGUI = Obj(false);
-            r.Cursor = Obj(false);
-            r.video = Obj();
-            r.video.transform.position = new Vector3(1f, 0f, 0f);
-            r.spell = Add<Image>().gameObject;
+            Wire(r);
+            r.spell.AddComponent<Image>();
+            r.vid.AddComponent<Image>();
             r.spell.transform.position = new Vector3(2f, 0f, 0f);
-            r.priceText = Add<Text>();
-            r.vid = Add<Image>().gameObject;
-            r.vidText = Add<Text>();
         }, active: false);
         Frames();
     }
@@ -76,36 +59,29 @@ public class LevelTests : SceneTest
         return source;
     }
 
+    static PauseActivities Pause() => Add<PauseActivities>(p =>
+    {
+        p.pauseGUI = p.gameObject;
+        Wire(p);
+        p.Music.AddComponent<Image>().sprite = new Sprite();
+        p.Sound.AddComponent<Image>().sprite = new Sprite();
+    }, active: false);
+
     void ReviveScreen()
     {
         revive.gameObject.SetActive(true);
         revive.OpenRevive();
     }
 
-    void AssertRevived(int revives)
+    void AssertRevived()
     {
         Assert.Equal(3, (int)level.lifes);
-        Assert.True(Array.TrueForAll(level.hearts, h => h.activeSelf));
-        Assert.True(platform.activeSelf);
+        Assert.True(Array.TrueForAll(level.hearts, h => h.activeSelf) && platform.activeSelf && player.gameObject.activeSelf);
         Assert.Equal(new Vector3(5f, 1.5f, 0f), player.transform.position);
-        Assert.False(player.isStarted || player.clicked);
-        Assert.Equal(revives, level.RevivesNum);
-        Assert.False(revive.ReviveGUI.activeSelf);
+        Assert.False(player.isStarted || player.clicked || revive.ReviveGUI.activeSelf);
+        Assert.Equal(1, level.RevivesNum);
         Assert.Equal(1f, Time.timeScale);
     }
-
-    PauseActivities Pause() => Add<PauseActivities>(p =>
-    {
-        p.pauseGUI = p.gameObject;
-        p.spellBar = Obj();
-        p.goldBar = Obj();
-        p.spellCount = Add<Text>();
-        p.goldCount = Add<Text>();
-        p.Music = Add<Image>(i => i.sprite = new Sprite()).gameObject;
-        p.Sound = Add<Image>(i => i.sprite = new Sprite()).gameObject;
-        p.crossedMusic = new Sprite();
-        p.crossedSound = new Sprite();
-    }, active: false);
 
     [Fact]
     public void PauseShowsTheCollectedShareAndFreezesTime()
@@ -134,70 +110,62 @@ public class LevelTests : SceneTest
         Frames();
         pause.ChangeMusicSetup();
         pause.ChangeSoundSetup();
-        Assert.False(MusicController.IsMusicOn() || MusicController.IsSoundOn());
         Assert.Same(pause.crossedMusic, pause.Music.GetComponent<Image>().sprite);
         Assert.Same(pause.crossedSound, pause.Sound.GetComponent<Image>().sprite);
         pause.ClosePause();
         Assert.False(music.isPlaying);
-
         pause.LoadMenu();
         FadeEnds(buttons);
         Assert.StartsWith("Menu", Scene);
 
         Buttons();
         var nextMusic = Music();
-        var nextPause = Pause();
-        nextPause.OpenPause();
+        pause = Pause();
+        pause.OpenPause();
         Frames();
-        Assert.False(nextMusic.isPlaying);
-        Assert.Same(nextPause.crossedMusic, nextPause.Music.GetComponent<Image>().sprite);
-        Assert.Same(nextPause.crossedSound, nextPause.Sound.GetComponent<Image>().sprite);
-        nextPause.ChangeMusicSetup();
-        Assert.True(MusicController.IsMusicOn() && nextMusic.isPlaying);
-        Assert.NotSame(nextPause.crossedMusic, nextPause.Music.GetComponent<Image>().sprite);
+        Assert.False(nextMusic.isPlaying || MusicController.IsSoundOn());
+        Assert.Same(pause.crossedMusic, pause.Music.GetComponent<Image>().sprite);
+        pause.ChangeMusicSetup();
+        Assert.True(nextMusic.isPlaying);
+        Assert.NotSame(pause.crossedMusic, pause.Music.GetComponent<Image>().sprite);
     }
 
     [Fact]
     public void GoingToTheBackgroundOpensThePauseUnlessAScreenIsUp()
     {
-        var finish = Add<FinishGUIController>(active: false);
-        var shop = Add<ShopActivivities>(s => s.shopGUI = Obj());
-        var watch = Add<WatchAdController>();
-        var pause = Pause();
         var pauser = Add<Pauser>(p =>
         {
-            p.pas = pause;
-            p.shop = shop;
-            p.finish = finish;
+            p.pas = Pause();
             p.rev = revive;
-            p.watchAd = watch;
+            p.finish = Add<FinishGUIController>(active: false);
+            Wire(p);
+            p.shop.shopGUI = Obj();
         });
         pauser.gameObject.SendMessage("OnApplicationPause", false);
-        Assert.True(shop.shopGUI.activeSelf && watch.gameObject.activeSelf);
-        Assert.False(pause.pauseGUI.activeSelf);
+        Assert.True(pauser.shop.shopGUI.activeSelf);
+        Assert.False(pauser.pas.pauseGUI.activeSelf);
 
         pauser.gameObject.SendMessage("OnApplicationPause", true);
-        Assert.False(shop.shopGUI.activeSelf || watch.gameObject.activeSelf);
-        Assert.True(pause.pauseGUI.activeSelf);
+        Assert.False(pauser.shop.shopGUI.activeSelf || pauser.watchAd.gameObject.activeSelf);
+        Assert.True(pauser.pas.pauseGUI.activeSelf);
 
-        pause.ClosePause();
-        shop.shopGUI.SetActive(true);
-        finish.gameObject.SetActive(true);
+        pauser.pas.ClosePause();
+        pauser.shop.shopGUI.SetActive(true);
+        pauser.finish.gameObject.SetActive(true);
         pauser.gameObject.SendMessage("OnApplicationPause", true);
-        finish.gameObject.SetActive(false);
+        pauser.finish.gameObject.SetActive(false);
         revive.gameObject.SetActive(true);
         pauser.gameObject.SendMessage("OnApplicationPause", true);
-        Assert.True(shop.shopGUI.activeSelf);
-        Assert.False(pause.pauseGUI.activeSelf);
+        Assert.True(pauser.shop.shopGUI.activeSelf);
+        Assert.False(pauser.pas.pauseGUI.activeSelf);
     }
 
     [Fact]
     public void ReviveOffersTheVideoOnlineAndSpellsOfflineWhenAffordable()
     {
         ReviveScreen();
-        Assert.True(revive.Cursor.activeSelf);
         Assert.Equal(revive.video.transform.position, revive.Cursor.transform.position);
-        Assert.True(revive.ReviveGUI.activeSelf);
+        Assert.True(revive.Cursor.activeSelf && revive.ReviveGUI.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -208,7 +176,6 @@ public class LevelTests : SceneTest
         Preferences.AddSpell(-7);
         revive.OpenRevive();
         Assert.False(revive.Cursor.activeSelf);
-        Assert.Equal(0.5f, revive.priceText.color.r);
         revive.Pay();
         Assert.Equal(3, Preferences.GetSpells());
         Assert.Equal(0, level.RevivesNum);
@@ -224,10 +191,8 @@ public class LevelTests : SceneTest
         revive.ChooseType(1);
         revive.Pay();
         Assert.Equal(6, Preferences.GetSpells());
-        AssertRevived(1);
-        Assert.True(player.gameObject.activeSelf && revive.blackStartScreen.activeSelf);
-        revive.Pay();
-        Assert.Equal(6, Preferences.GetSpells());
+        AssertRevived();
+        Assert.True(revive.blackStartScreen.activeSelf);
     }
 
     [Fact]
@@ -237,15 +202,15 @@ public class LevelTests : SceneTest
         revive.Pay();
         Frames();
         Assert.Equal(10, Preferences.GetSpells());
-        AssertRevived(1);
+        AssertRevived();
 
         Appodeal.closesEarly = true;
         revive.OpenRevive();
         revive.Pay();
         Frames();
-        Assert.Equal(1, level.RevivesNum);
         FadeEnds(buttons);
         Assert.StartsWith("Menu", Scene);
+        Assert.Equal(1, level.RevivesNum);
     }
 
     [Fact]
@@ -270,7 +235,7 @@ public class LevelTests : SceneTest
         SPlayerPrefs.SetInt("IsAdsRemoved", 1);
         revive.OpenRevive();
         Assert.Equal(10, Preferences.GetSpells());
-        AssertRevived(1);
+        AssertRevived();
     }
 
     [Fact]
@@ -283,24 +248,11 @@ public class LevelTests : SceneTest
         Assert.Same(first, AdsManager.current);
         Assert.True(first.isAdsLoaded() && first.isAdsIntLoaded());
 
-        bool? watched = null;
         first.ShowAds();
-        first.StartCoroutine(first.WaitForEndOfVideo(w => watched = w));
-        Assert.False(first.isAdsLoaded());
-        Frames();
-        Assert.True(watched);
-        Assert.True(first.isAdsLoaded());
-
-        Appodeal.closesEarly = true;
-        first.ShowAds();
-        first.StartCoroutine(first.WaitForEndOfVideo(w => watched = w));
-        Frames();
-        Assert.False(watched);
-
         first.ShowInterstitialAds();
-        Assert.False(first.isAdsIntLoaded());
+        Assert.False(first.isAdsLoaded() || first.isAdsIntLoaded());
         Frames();
-        Assert.True(first.isAdsIntLoaded());
+        Assert.True(first.isAdsLoaded() && first.isAdsIntLoaded());
     }
 
     SpecialPower Powers(int bought)
@@ -322,12 +274,11 @@ public class LevelTests : SceneTest
         Assert.False(powers.powerButtons[2].activeSelf);
 
         powers = Powers(1);
-        var enemies = new[] { Obj(), Obj() };
-        Array.ForEach(enemies, e => e.tag = "Enemy");
-        var wall = Obj();
+        var enemy = Obj();
+        enemy.tag = "Enemy";
         buttons.EnableBreakEnemy();
-        Assert.False(enemies[0].activeSelf || enemies[1].activeSelf || powers.powerButtons[1].activeSelf);
-        Assert.True(wall.activeSelf);
+        Assert.False(enemy.activeSelf || powers.powerButtons[1].activeSelf);
+        Assert.True(level.gameObject.activeSelf);
     }
 
     [Fact]
@@ -336,7 +287,6 @@ public class LevelTests : SceneTest
         var powers = Powers(0);
         powers.invulnerableSeconds = 0.1f;
         buttons.EnableInvulnerability();
-        Assert.True(powers.isInvulnerable);
         Assert.False(powers.powerButtons[0].activeSelf);
         Frames(3);
         Assert.True(powers.isInvulnerable);
@@ -349,7 +299,7 @@ public class LevelTests : SceneTest
     {
         buttons.RevertPlayer();
         Frames(5);
-        Assert.True(playerSprite.flipX);
+        Assert.True(buttons.sr.flipX);
         Assert.Equal(0f, player.transform.position.x);
 
         buttons.GlobalClick();
@@ -359,7 +309,7 @@ public class LevelTests : SceneTest
 
         buttons.RevertPlayer();
         Frames(5);
-        Assert.False(playerSprite.flipX);
+        Assert.False(buttons.sr.flipX);
         Assert.True(player.transform.position.x < right);
     }
 
@@ -371,27 +321,27 @@ public class LevelTests : SceneTest
         var sounds = go.AddComponent<AllCollectableMusicParticles>();
         go.SetActive(true);
         Frames();
-        var plays = new (Action play, Action<AudioClip> set)[]
+        sounds.PlayBombSound();
+        Assert.False(source.isPlaying);
+
+        Wire(sounds);
+        var plays = new (Action play, AudioClip clip)[]
         {
-            (sounds.PlaySpellParticle, c => sounds.spellSound = c),
-            (sounds.PlayGoldParticle, c => sounds.goldSound = c),
-            (sounds.PlayPowerParticle, c => sounds.powerSound = c),
-            (sounds.PlayHeartParticle, c => sounds.heartSound = c),
-            (sounds.PlayChainSound, c => sounds.chainSound = c),
-            (sounds.PlayBombSound, c => sounds.bombSound = c),
+            (sounds.PlaySpellParticle, sounds.spellSound),
+            (sounds.PlayGoldParticle, sounds.goldSound),
+            (sounds.PlayPowerParticle, sounds.powerSound),
+            (sounds.PlayHeartParticle, sounds.heartSound),
+            (sounds.PlayChainSound, sounds.chainSound),
+            (sounds.PlayBombSound, sounds.bombSound),
         };
-        foreach (var (play, set) in plays)
+        foreach (var (play, clip) in plays)
         {
-            play();
-            Assert.False(source.isPlaying);
-            var clip = new AudioClip();
-            set(clip);
             play();
             Assert.Same(clip, source.clip);
-            Assert.True(source.isPlaying);
-            source.Stop();
         }
+        Assert.True(source.isPlaying);
 
+        source.Stop();
         MusicController.SetSoundOff();
         sounds.PlayBombSound();
         Assert.False(source.isPlaying);

@@ -13,10 +13,10 @@ public class PowerSelectionTests : SceneTest
     /// </summary>
     PowerUpSceneManager Open()
     {
-        popup = Add<ControllsPopup>(p => p.settingsGUI = Obj(false));
+        popup = Add<ControllsPopup>(Wire);
         Add<AdsManager>();
         Add<DoubleSpellsHandler>();
-        watch = Add<WatchAdController>(w => w.watchButton = Obj(false), active: false);
+        watch = Add<WatchAdController>(Wire, active: false);
         var buttons = Buttons();
         var manager = Add<PowerUpSceneManager>(m =>
         {
@@ -26,15 +26,7 @@ public class PowerSelectionTests : SceneTest
             m.left = Card();
             m.center = Card();
             m.right = Card();
-            m.text = Add<Text>();
-            m.goldText = Add<Text>();
-            m.description = Add<Text>();
-            m.invLevel = Add<Text>();
-            m.invPrice = Add<Text>();
-            m.breakLevel = Add<Text>();
-            m.breakPrice = Add<Text>();
-            m.healLevel = Add<Text>();
-            m.healPrice = Add<Text>();
+            Wire(m);
         });
         Frames();
         return manager;
@@ -142,7 +134,7 @@ public class PowerSelectionTests : SceneTest
         FadeEnds(manager.but);
         Assert.Equal("LoadingScreen", Scene);
 
-        Add<AsyncSceneLoader>(l => { l.SliderLoad = Obj(false); l.Slider = Add<Slider>(); });
+        Add<AsyncSceneLoader>(Wire);
         Frames(4);
         Assert.Equal("Level4", Scene);
     }

@@ -37,6 +37,32 @@ public abstract class SceneTest
         return c;
     }
 
+    /// <summary>
+    /// Sets each public field still empty to a new object of its type, as a scene's references are; panels start hidden.
+    /// </summary>
+    protected static void Wire<T>(T c) where T : Component
+    {
+        foreach (var f in typeof(T).GetFields())
+        {
+            if (f.IsStatic || f.GetValue(c) != null)
+            {
+                continue;
+            }
+            if (f.FieldType == typeof(GameObject))
+            {
+                f.SetValue(c, Obj(false));
+            }
+            else if (f.FieldType == typeof(Sprite) || f.FieldType == typeof(AudioClip))
+            {
+                f.SetValue(c, Activator.CreateInstance(f.FieldType));
+            }
+            else if (f.FieldType.IsSubclassOf(typeof(Component)))
+            {
+                f.SetValue(c, typeof(GameObject).GetMethod("AddComponent").MakeGenericMethod(f.FieldType).Invoke(Obj(), null));
+            }
+        }
+    }
+
     protected static GameObject Obj(bool active = true)
     {
         var go = new GameObject("object");

@@ -50,15 +50,14 @@ public class SceneTests : SceneTest
     public void LoadingScreenFillsItsBarAndEndsInTheStoredLevel()
     {
         Assert.Equal("LoadingScreen", Through(b => b.LoadSceneLoading("Level3")));
-        var slider = Add<Slider>();
-        var loader = Add<AsyncSceneLoader>(l => { l.SliderLoad = Obj(false); l.Slider = slider; });
+        var loader = Add<AsyncSceneLoader>(Wire);
         Frames(2);
         Assert.True(loader.SliderLoad.activeSelf);
-        Assert.InRange(slider.value, 0.1f, 0.9f);
+        Assert.InRange(loader.Slider.value, 0.1f, 0.9f);
         Assert.Equal("LoadingScreen", Scene);
 
         Frames(2);
-        Assert.Equal(1f, slider.value);
+        Assert.Equal(1f, loader.Slider.value);
         Assert.Equal("Level3", Scene);
     }
 
@@ -124,16 +123,7 @@ public class SceneTests : SceneTest
     [Fact]
     public void RateFiveOpensTheStoreAndLowerRatesThankThenCloseInRealTime()
     {
-        var rate = Add<RateUsController>(r =>
-        {
-            r.rateGUI = Obj(false);
-            r.BlackScreen = Obj(false);
-            r.description = Add<Text>();
-            r.description1 = Add<Text>();
-            r.description2 = Add<Text>();
-            r.descriptionRus = Add<Text>();
-            r.description1Rus = Add<Text>();
-        });
+        var rate = Add<RateUsController>(Wire);
         rate.OpenRate();
         Assert.True(rate.rateGUI.activeSelf && rate.BlackScreen.activeSelf);
         Assert.Equal(0f, Time.timeScale);
