@@ -72,7 +72,7 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
     }
 
     /// <summary>
-    /// Waits for any of the shown, finished or closed callbacks, then reports whether the video was
+    /// Waits for the finished or closed callback, then reports whether the video was
     /// watched to the end.
     /// </summary>
     public IEnumerator WaitForEndOfVideo(Action<bool> OnVideoShown)
@@ -121,8 +121,6 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
 
     public void onNonSkippableVideoShown()
     {
-        isVideoShown = true;
-
     }
 
     public void onNonSkippableVideoFinished()

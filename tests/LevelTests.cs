@@ -200,14 +200,14 @@ public class LevelTests : SceneTest
     {
         ReviveScreen();
         revive.Pay();
-        Frames();
+        VideoEnds();
         Assert.Equal(10, Preferences.GetSpells());
         AssertRevived();
 
         Appodeal.closesEarly = true;
         revive.OpenRevive();
         revive.Pay();
-        Frames();
+        VideoEnds();
         FadeEnds(buttons);
         Assert.StartsWith("Menu", Scene);
         Assert.Equal(1, level.RevivesNum);

@@ -95,7 +95,7 @@ public class PowerSelectionTests : SceneTest
         Assert.True(watch.gameObject.activeSelf && watch.watchButton.activeSelf);
 
         watch.WatchAd();
-        Frames(2);
+        VideoEnds();
         Assert.Equal(1 + watch.reward, Preferences.GetSpells());
         Assert.Equal("" + (1 + watch.reward), manager.text.text);
         Assert.False(watch.gameObject.activeSelf);
@@ -105,7 +105,7 @@ public class PowerSelectionTests : SceneTest
         manager.Play();
         Assert.Equal(1 + watch.reward, Preferences.GetSpells());
         watch.WatchAd();
-        Frames(2);
+        VideoEnds();
         Assert.Equal(1 + watch.reward, Preferences.GetSpells());
         Assert.False(watch.gameObject.activeSelf);
     }

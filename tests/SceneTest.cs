@@ -84,6 +84,11 @@ public abstract class SceneTest
         }
     }
 
+    /// <summary>
+    /// A video of the ad stand-in plays to its end, and the frames after it pass.
+    /// </summary>
+    protected static void VideoEnds() => Frames(10);
+
     protected static void SetScreen(int width, int height)
     {
         Screen.width = width;

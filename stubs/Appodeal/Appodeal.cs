@@ -1,5 +1,6 @@
 // Stand-in for the Appodeal ad SDK, not the SDK: no ad network is reached; ads "load" at once while the
 // host is online, and showing one calls the listener as a viewer would.
+using System.Collections;
 using System.Collections.Generic;
 using AppodealAds.Unity.Common;
 using UnityEngine;
@@ -31,6 +32,10 @@ namespace AppodealAds.Unity.Api
         /// Set by the host: the viewer closes each video before its end.
         /// </summary>
         public static bool closesEarly;
+        /// <summary>
+        /// How long each video plays, in real time.
+        /// </summary>
+        public const float videoSeconds = 0.1f;
         public static bool locationPermissionCheckDisabled;
         public static bool videosMutedIfCallsMuted;
         public static readonly HashSet<string> disabledNetworks = new HashSet<string>();
@@ -56,7 +61,8 @@ namespace AppodealAds.Unity.Api
         }
 
         /// <summary>
-        /// A loaded ad is used up; a video is watched to the end unless the host set closesEarly.
+        /// A loaded ad is used up; a video starts at once and plays on its listener's object, to the end
+        /// unless the host set closesEarly.
         /// </summary>
         public static bool show(int adTypes)
         {
@@ -68,13 +74,19 @@ namespace AppodealAds.Unity.Api
             if (adTypes == NON_SKIPPABLE_VIDEO && listener != null)
             {
                 listener.onNonSkippableVideoShown();
-                if (!closesEarly)
-                {
-                    listener.onNonSkippableVideoFinished();
-                }
-                listener.onNonSkippableVideoClosed(!closesEarly);
+                ((MonoBehaviour)listener).StartCoroutine(Play(listener, !closesEarly));
             }
             return true;
+        }
+
+        static IEnumerator Play(INonSkippableVideoAdListener viewer, bool toTheEnd)
+        {
+            yield return new WaitForSecondsRealtime(videoSeconds);
+            if (toTheEnd)
+            {
+                viewer.onNonSkippableVideoFinished();
+            }
+            viewer.onNonSkippableVideoClosed(toTheEnd);
         }
     }
 }
