@@ -34,7 +34,7 @@ public class Level : MonoBehaviour
 		LevelStats level = LevelDataManager.current.GetLevel (LevelNumm);
 		// Older saves may lack chest data, so two unfound chests are assumed; this copy is never
 		// saved back.
-		if (level.chest_id == null) {
+		if (level.chest_id == null || level.chest_id.Length < 2) {
 			level.chest_id = new bool[2];
 			level.chest_id [0] = false;
 			level.chest_id [1] = false;

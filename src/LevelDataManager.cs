@@ -76,6 +76,10 @@ public class LevelDataManager : MonoBehaviour
 	/// </summary>
 	public void ChestFound (int LevelNum, int ChestID) {
 		Arena all = GetArena (LevelNum);
+		// Older saves may lack chest data; the two chests are then added unfound, as Level assumes.
+		if (all.levels [LevelNum - 1].chest_id == null || all.levels [LevelNum - 1].chest_id.Length < 2) {
+			System.Array.Resize (ref all.levels [LevelNum - 1].chest_id, 2);
+		}
 		all.levels [LevelNum - 1].chest_id [ChestID] = true;
 		string json = JsonUtility.ToJson (all);
 		PlayerPrefs.SetString (nameS, json);
@@ -86,7 +90,8 @@ public class LevelDataManager : MonoBehaviour
 	{
 		string dld = PlayerPrefs.GetString (nameS, null);
 		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
-		if (GetLevel (LevelNum).chest_id [ChestID]) {
+		bool[] chests = GetLevel (LevelNum).chest_id;
+		if (chests != null && ChestID < chests.Length && chests [ChestID]) {
 			return true;
 		} else {
 			return false;

@@ -24,6 +24,16 @@ public class LevelSelectionTests : SceneTest
         Assert.True(data.IsChestBought(4));
         Assert.False(data.IsChestBought(3) || data.IsChestBought(5));
 
+        arena = JsonUtility.FromJson<Arena>(PlayerPrefs.GetString("DarkCastle"));
+        arena.levels[5].chest_id = null;
+        arena.levels[6].chest_id = new bool[0];
+        PlayerPrefs.SetString("DarkCastle", JsonUtility.ToJson(arena));
+        Assert.False(data.IsChestFound(6, 1));
+        data.ChestFound(6, 1);
+        data.ChestFound(7, 0);
+        Assert.True(data.IsChestFound(6, 1) && data.IsChestFound(7, 0));
+        Assert.False(data.IsChestFound(6, 0) || data.IsChestFound(7, 1));
+
         Add<LevelDataManager>();
         Assert.True(LevelDataManager.current.IsLevelFinishedBefore(2));
     }
@@ -39,6 +49,7 @@ public class LevelSelectionTests : SceneTest
         arena.levels[0] = new LevelStats { IsLevelFinished = true, chest_id = new[] { true, true } };
         arena.levels[1] = new LevelStats { IsLevelFinished = true, chest_id = new[] { true, false } };
         arena.levels[2].chest_id = null;
+        arena.levels[3].chest_id = new bool[0];
         PlayerPrefs.SetString("DarkCastle", JsonUtility.ToJson(arena));
         Add<LevelDataManager>();
         var stats = StatManager();
