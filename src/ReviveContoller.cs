@@ -12,7 +12,7 @@ public class ReviveContoller : MonoBehaviour
 	public GameObject video;
 	public GameObject spell;
 	public Text priceText;
-	private int currentChosenType;
+	private int currentChosenType = -1;
 	public int price = 0;
 	public static ReviveContoller current;
 	public GameObject vid;

@@ -182,6 +182,17 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
+    public void WithNoVideoLoadedTheFirstReviveHasNothingChosenToPay()
+    {
+        Appodeal.loaded = 0;
+        ReviveScreen();
+        revive.Pay();
+        Frames();
+        // No video was asked for, so none is loaded again.
+        Assert.Equal(0, Appodeal.loaded);
+    }
+
+    [Fact]
     public void PayingWithSpellsRevivesOnTheLastCheckpoint()
     {
         player.transform.position = new Vector3(9f, -4f, 0f);
