@@ -31,6 +31,11 @@ public class PowerUpSceneManager : MonoBehaviour
 	/// -1 means nothing chosen; Play refuses and Update scales nothing.
 	/// </summary>
 	int currentChosenPower = -1;
+	/// <summary>
+	/// Set once the chosen power is paid for, so a tap while the ad or scene change is pending pays
+	/// nothing more.
+	/// </summary>
+	bool isPaid;
 
 	public static PowerUpSceneManager current;
 	Vector3 oldScale = new Vector3(1.8f,1.8f,1.0f);
@@ -114,6 +119,9 @@ public class PowerUpSceneManager : MonoBehaviour
 
     public void Play()
 	{
+		if (isPaid) {
+			return;
+		}
 		if (currentChosenPower < 0 || currentChosenPower > 2)
 		{
 			if (PlayerPrefs.GetString("Language").Equals("RUS"))
@@ -127,6 +135,7 @@ public class PowerUpSceneManager : MonoBehaviour
 			// Spells are deducted before the ad or cutscene starts.
 			if (powerUPs [currentChosenPower].price + powerUPs[currentChosenPower].level <= Preferences.GetSpells ()) {
 				Preferences.AddSpell (-(powerUPs [currentChosenPower].price + powerUPs [currentChosenPower].level));
+				isPaid = true;
 				// The first play runs the cutscene and sets the power directly; later plays go
 				// through the ad, then AdsCallback.
 				if (CheckPlayCutScene.IsCutscenePlayedBefore ()) {
