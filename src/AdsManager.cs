@@ -15,7 +15,7 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
     private const string APP_KEY = "APPODEAL_APP_KEY";
     private const string APP_KEY_IOS = "APPODEAL_APP_KEY_IOS";
 
-    bool isVideoShown;
+    bool isVideoEnded;
     bool isVideoFinished;
 
     void Awake()
@@ -61,7 +61,7 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
     {
         // Both flags are cleared before each show so WaitForEndOfVideo cannot react to a previous
         // video's callbacks.
-        isVideoShown = false;
+        isVideoEnded = false;
         isVideoFinished = false;
 
         Appodeal.show(Appodeal.NON_SKIPPABLE_VIDEO);
@@ -75,12 +75,12 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
     /// Waits for the finished or closed callback, then reports whether the video was
     /// watched to the end.
     /// </summary>
-    public IEnumerator WaitForEndOfVideo(Action<bool> OnVideoShown)
+    public IEnumerator WaitForEndOfVideo(Action<bool> OnVideoEnded)
     {
-        yield return new WaitUntil(() => isVideoShown == true);
+        yield return new WaitUntil(() => isVideoEnded == true);
         // Reset so a second wait blocks until the next video raises the flag again.
-        isVideoShown = false;
-        OnVideoShown(isVideoFinished);
+        isVideoEnded = false;
+        OnVideoEnded(isVideoFinished);
     }
 
     public void ShowInterstitialAds()
@@ -125,7 +125,7 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
 
     public void onNonSkippableVideoFinished()
     {
-        isVideoShown = true;
+        isVideoEnded = true;
         isVideoFinished = true;
     }
 
@@ -144,6 +144,6 @@ public class AdsManager : MonoBehaviour, INonSkippableVideoAdListener
             isVideoFinished = false;
         }
 
-        isVideoShown = true;
+        isVideoEnded = true;
     }
 }
