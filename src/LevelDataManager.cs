@@ -24,15 +24,15 @@ public class LevelDataManager : MonoBehaviour
 	public static LevelDataManager current;
 	[HideInInspector]
 	public string nameOfArenaForDataStore = "DarkCastle";
-	const string nameS = "DarkCastle";
+	const string saveKey = "DarkCastle";
     // Use this for initialization
     void Awake()
     {
 		current = this;
 		// GetString with a null default returns null only when the key is absent, so existing
 		// progress is never overwritten.
-		string dld = PlayerPrefs.GetString (nameS, null);
-		if (dld == null) {
+		string savedJson = PlayerPrefs.GetString (saveKey, null);
+		if (savedJson == null) {
 			CreateAndInitAllData ();
 		}
     }
@@ -50,8 +50,8 @@ public class LevelDataManager : MonoBehaviour
 
     public bool IsChestBought(int LevelNum)
     {
-        string dld = PlayerPrefs.GetString(nameS, null);
-        Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+        string savedJson = PlayerPrefs.GetString(saveKey, null);
+        Arena  arenaData = JsonUtility.FromJson<Arena>(savedJson);
         if (arenaData.levels[LevelNum - 1].IsChestBought)
         {
             return true;
@@ -63,11 +63,11 @@ public class LevelDataManager : MonoBehaviour
     }
     public void BuyChest(int LevelNum)
     {
-        string dld = PlayerPrefs.GetString(nameS, null);
-        Arena arenaData = JsonUtility.FromJson<Arena>(dld);
+        string savedJson = PlayerPrefs.GetString(saveKey, null);
+        Arena arenaData = JsonUtility.FromJson<Arena>(savedJson);
         arenaData.levels[LevelNum - 1].IsChestBought = true;
         string json = JsonUtility.ToJson(arenaData);
-        PlayerPrefs.SetString(nameS , json);
+        PlayerPrefs.SetString(saveKey , json);
         PlayerPrefs.Save();
     }
 
@@ -82,14 +82,12 @@ public class LevelDataManager : MonoBehaviour
 		}
 		all.levels [LevelNum - 1].chest_id [ChestID] = true;
 		string json = JsonUtility.ToJson (all);
-		PlayerPrefs.SetString (nameS, json);
+		PlayerPrefs.SetString (saveKey, json);
 		PlayerPrefs.Save ();
 	}
 
 	public bool IsChestFound (int LevelNum, int ChestID)
 	{
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
 		bool[] chests = GetLevel (LevelNum).chest_id;
 		if (chests != null && ChestID < chests.Length && chests [ChestID]) {
 			return true;
@@ -99,34 +97,33 @@ public class LevelDataManager : MonoBehaviour
 	}
 
 	Arena GetArena(int numOfLevel) {
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
-		return arenaData;
+		string savedJson = PlayerPrefs.GetString (saveKey, null);
+		return JsonUtility.FromJson<Arena>(savedJson);
 	}
 
 	/// <summary>
 	/// Returns a fresh copy; numOfLevel runs from 1 to 30, so 1 reads levels[0].
 	/// </summary>
 	public LevelStats GetLevel(int numOfLevel) {
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		string savedJson = PlayerPrefs.GetString (saveKey, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(savedJson);
 		return arenaData.levels [numOfLevel - 1];
 	}
 
 	public void MarkLevelAsFinished(int LevelNum)
 	{
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena> (dld);
+		string savedJson = PlayerPrefs.GetString (saveKey, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena> (savedJson);
 		arenaData.levels [LevelNum - 1].IsLevelFinished = true;
 		string json = JsonUtility.ToJson(arenaData);
-		PlayerPrefs.SetString(nameS , json);
+		PlayerPrefs.SetString(saveKey , json);
 		PlayerPrefs.Save();
 	}
 
 	public bool IsLevelFinishedBefore(int LevelNum)
 	{
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
+		string savedJson = PlayerPrefs.GetString (saveKey, null);
+		Arena  arenaData = JsonUtility.FromJson<Arena>(savedJson);
 		if (arenaData.levels [LevelNum - 1].IsLevelFinished) {
 			return true;
 		} else {
@@ -135,18 +132,15 @@ public class LevelDataManager : MonoBehaviour
 	}
 
 	void CreateAndInitAllData() {
-		string dld = PlayerPrefs.GetString (nameS, null);
-		Arena  arenaData = JsonUtility.FromJson<Arena>(dld);
-		// The parsed value is discarded; every level starts unfinished with no chests or
-		// purchases.
-		arenaData = new Arena();
+		// Every level starts unfinished with no chests or purchases.
+		Arena arenaData = new Arena();
 		arenaData.levels = new LevelStats[30];
 		for (int i = 0; i < arenaData.levels.Length; i++) {
 			arenaData.levels [i] = new LevelStats ();
 			arenaData.levels [i].chest_id = new bool[2];
 		}
 		string json = JsonUtility.ToJson(arenaData);
-		PlayerPrefs.SetString(nameS , json);
+		PlayerPrefs.SetString(saveKey , json);
 		PlayerPrefs.Save();
 	}
 }
