@@ -56,11 +56,10 @@ public class PowerUpSceneManager : MonoBehaviour
 		FindObjectOfType<ControllsPopup>().OpenSettings();
 		text.text = ""+Preferences.GetSpells();
 		goldText.text = ""+Preferences.GetGold();
-		PowerUpCollection powers = new PowerUpCollection();
 		// "InfoPowerUp" holds the saved powers; until they are saved, the three starting powers are read
 		// from the shipped data.
-		string dld = PlayerPrefs.GetString ("InfoPowerUp", Resources.Load<TextAsset>("InfoPowerUp").text);
-		powers = JsonUtility.FromJson<PowerUpCollection>(dld);
+		string json = PlayerPrefs.GetString ("InfoPowerUp", Resources.Load<TextAsset>("InfoPowerUp").text);
+		PowerUpCollection powers = JsonUtility.FromJson<PowerUpCollection>(json);
 		PlayButton.SetActive (false);
 		powerUPs = powers.powerUps;
 		invLevel.text = ""+powerUPs [0].level;
