@@ -6,16 +6,16 @@ using UnityEngine.UI;
 /// </summary>
 public class AlphaActiveFalse : MonoBehaviour
 {
-    Image sr;
+    Image image;
 
     void Start()
     {
-        sr = GetComponent<Image>();
+        image = GetComponent<Image>();
     }
 
     void Update()
     {
-        if (sr.color.a == 0)
+        if (image.color.a == 0)
         {
             gameObject.SetActive(false);
         }
