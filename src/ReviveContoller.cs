@@ -134,8 +134,8 @@ public class ReviveContoller : MonoBehaviour
 	/// <summary>
 	/// A failed ad sends the player back to the menu.
 	/// </summary>
-	void getReward(bool i) {
-		if(i) {
+	void getReward(bool finished) {
+		if(finished) {
 			CloseRevive();
 			Revive();
 		} else {
